@@ -13,7 +13,7 @@ public class EnemyMovement : PlayerMovement
             groundDistance,
             groundMask
         );
-        if (isGrounded)
+        if (isGrounded && velocity.y <= 0)
             velocity.y = 0f;
         else
             velocity.y += gravity * Time.deltaTime;

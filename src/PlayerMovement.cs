@@ -30,7 +30,7 @@ public class PlayerMovement : MonoBehaviour
             groundMask
         );
         // Resetting while grounded stops falling speed from building up across frames.
-        if (isGrounded)
+        if (isGrounded && velocity.y <= 0)
             velocity.y = 0f;
         else
             velocity.y += gravity * Time.deltaTime;
