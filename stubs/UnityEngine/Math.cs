@@ -8,10 +8,7 @@ public struct Vector3
 {
     public float x, y, z;
 
-    public Vector3(float x, float y, float z)
-    {
-        this.x = x; this.y = y; this.z = z;
-    }
+    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
@@ -29,10 +26,7 @@ public struct Vector2
 {
     public float x, y;
 
-    public Vector2(float x, float y)
-    {
-        this.x = x; this.y = y;
-    }
+    public Vector2(float x, float y) { this.x = x; this.y = y; }
 
     public static Vector2 zero => new Vector2(0, 0);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -48,10 +42,7 @@ public struct Quaternion
 {
     public float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w)
-    {
-        this.x = x; this.y = y; this.z = z; this.w = w;
-    }
+    public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
     public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
@@ -114,10 +105,7 @@ public struct Color
 {
     public float r, g, b, a;
 
-    public Color(float r, float g, float b, float a)
-    {
-        this.r = r; this.g = g; this.b = b; this.a = a;
-    }
+    public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
     public static Color red => new Color(1, 0, 0, 1);
 }

@@ -126,19 +126,15 @@ public class Transform : Component
     public Vector3 localPosition;
     public Vector3 localScale = Vector3.one;
 
-    // Setting the parent keeps the world position and rotation, as in Unity.
+    // Setting it keeps the local values.
     public Transform parent
     {
         get => parentTransform;
         set
         {
-            Vector3 oldPosition = position;
-            Quaternion oldRotation = rotation;
             parentTransform?.children.Remove(this);
             parentTransform = value;
             value?.children.Add(this);
-            position = oldPosition;
-            rotation = oldRotation;
         }
     }
 
