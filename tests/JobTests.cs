@@ -56,7 +56,8 @@ public class JobTests
         PlayerMovement movement = Game.player.GetComponent<PlayerMovement>();
         Game.Frame("Jump");
         Assert.Equal(7.07, movement.velocity.y, .01);
-        float top = Enumerable.Range(0, 100).Max(i => Game.Frame("") != null ? PlayerAt.y : 0);
+        float top = 0;
+        for (int i = 0; i < 100; i++, top = MathF.Max(top, PlayerAt.y)) Game.Frame("");
         Assert.Equal(3.5, top, .1);
         Assert.True(movement.isGrounded);
         Assert.Equal(1, PlayerAt.y, .25);
