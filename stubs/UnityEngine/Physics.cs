@@ -76,6 +76,7 @@ public static class Physics
 
 public struct LayerMask
 {
+    static readonly string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.asset"));
     int mask;
 
     public static implicit operator int(LayerMask layerMask) => layerMask.mask;
@@ -84,7 +85,6 @@ public struct LayerMask
     // The index of the name in the layers of ProjectSettings/TagManager.asset, -1 where it is absent.
     public static int NameToLayer(string layerName)
     {
-        string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "ProjectSettings", "TagManager.asset"));
         int layers = Array.FindIndex(lines, line => line.Trim() == "layers:");
         for (int i = layers + 1; layers >= 0 && i < lines.Length && lines[i].TrimStart().StartsWith("-"); i++)
             if (lines[i].Trim().TrimStart('-').Trim() == layerName) return i - layers - 1;
