@@ -89,7 +89,7 @@ public static class Game
                 Input.axes[axis] = value;
             else if (parts.Length == 4 && parts[0] == "Touch" && Input.touchCount < 2 && Enum.TryParse(parts[1], out TouchPhase phase)
                      && Number(parts[2], out float x) && Number(parts[3], out float y))
-                Input.touches.Add(new Touch { phase = phase, position = new Vector2(x, y) });
+                Input.touches.Add(new Touch { phase = phase, position = new Vector2(x, y), fingerId = Input.touchCount });
             else
                 Console.WriteLine("unknown input, skipped: " + word);
         }

@@ -48,7 +48,7 @@ public class MapGenerator : MonoBehaviour
         y                           = Random.Range(-45, 45);
         z                           = Random.Range(-45, 45);
 
-        block.transform.rotation    = new Quaternion(x, y, z, block.transform.rotation.w);
+        block.transform.rotation    = Quaternion.Euler(x, y, z);
         collider.enabled            = true;
         block.name = "Terrain";
     }

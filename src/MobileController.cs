@@ -7,8 +7,7 @@ using UnityEngine;
 /// </summary>
 public class MobileController
 {
-    Vector2 firstTouch = Vector2.zero;
-    Vector2 secondTouch = Vector2.zero;
+    Dictionary<int, Vector2> starts = new Dictionary<int, Vector2>();
 
     public List<Swipe> GetSwipes()
     {
@@ -18,16 +17,16 @@ public class MobileController
             Touch  touch = Input.GetTouch(0);
             if (touch.phase == TouchPhase.Began)
             {
-                // The start point is reset only on Began, so each finger slot keeps its earlier
-                // start until a new touch begins.
-                firstTouch = touch.position;
+                // The start point is reset only on Began, so each finger keeps its earlier start,
+                // whatever its index, until it begins a new touch.
+                starts[touch.fingerId] = touch.position;
             }
 
             if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Ended)
             {
                 // Direction is measured from where the finger first touched, not from the last
                 // frame, so holding still keeps reporting the swipe.
-                Vector2 currentSwipe = touch.position - firstTouch;
+                Vector2 currentSwipe = touch.position - starts.GetValueOrDefault(touch.fingerId);
                 // A zero vector stays zero and adds nothing. Otherwise |x| < 0.5 means within 30°
                 // of vertical, and a unit vector can match at most one direction.
                 currentSwipe.Normalize();
@@ -57,12 +56,12 @@ public class MobileController
                 touch = Input.GetTouch(1);
                 if (touch.phase == TouchPhase.Began)
                 {
-                    secondTouch = touch.position;
+                    starts[touch.fingerId] = touch.position;
                 }
 
                 if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Ended)
                 {
-                    Vector2 currentSwipe = touch.position - secondTouch;
+                    Vector2 currentSwipe = touch.position - starts.GetValueOrDefault(touch.fingerId);
                     currentSwipe.Normalize();
                     if (currentSwipe.y > 0 && Mathf.Abs(currentSwipe.x) < 0.5f)
                     {

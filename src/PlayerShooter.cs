@@ -12,6 +12,7 @@ public class PlayerShooter : MonoBehaviour
         if (bullets > 0) {
             if (Input.GetButtonDown("Fire1")) {
                 CreateBullet();
+                bullets--;
             }
         }
     }

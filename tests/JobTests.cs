@@ -109,6 +109,7 @@ public class JobTests
     [Fact]
     public void J5_Fire1MakesARedQuarterSphereAtTheGunFacingItsWay()
     {
+        Game.player.GetComponent<PlayerShooter>().bullets = 1;
         Game.Frame("MouseY=10");
         Game.Frame("Fire1");
         Transform bullet = Scene.objects.Single(o => o.name == "Sphere").transform;
@@ -118,6 +119,8 @@ public class JobTests
         Assert.Equal(.25, bullet.localScale.x, .001);
         Assert.Equal(Color.red, bullet.GetComponent<Renderer>().material.color);
         Assert.Same(PlayerOf(Game.player), bullet.GetComponent<BulletMovement>().player);
+        Game.Frame("Fire1");
+        Assert.Equal(1, Count("Sphere"));
     }
 
     [Fact]
@@ -217,6 +220,7 @@ public class JobTests
             Assert.Equal(LayerMask.NameToLayer("Ground"), block.layer);
             Assert.InRange(block.transform.position.x, -50, 50);
             Assert.InRange(block.transform.position.z, -50, 50);
+            Assert.True((block.transform.rotation * Vector3.up).y > .49f);
         });
         var enemies = Scene.objects.Where(o => o.name == "Enemy").ToList();
         Assert.Equal(10, enemies.Count);

@@ -18,7 +18,7 @@ public class RulesTests
     {
         Input.Clear();
         foreach (var finger in fingers)
-            Input.touches.Add(new Touch { phase = finger.phase, position = new Vector2(finger.x, finger.y) });
+            Input.touches.Add(new Touch { phase = finger.phase, position = new Vector2(finger.x, finger.y), fingerId = Input.touchCount });
     }
 
     [Theory]
@@ -52,6 +52,8 @@ public class RulesTests
         Touches((TouchPhase.Began, 0, 0), (TouchPhase.Began, 500, 500));
         mobile.GetSwipes();
         Touches((TouchPhase.Stationary, 0, 0), (TouchPhase.Moved, 500, 400));
+        Assert.Equal(new[] { Swipe.Down }, mobile.GetSwipes());
+        Input.touches.RemoveAt(0);
         Assert.Equal(new[] { Swipe.Down }, mobile.GetSwipes());
     }
 

@@ -98,6 +98,7 @@ public struct Touch
 {
     public TouchPhase phase;
     public Vector2 position;
+    public int fingerId;
 }
 
 // The host sets each frame's state; the scripts only read it.
