@@ -8,9 +8,7 @@ public class HealthDisplay : MonoBehaviour
     {
         // Finds the nearest Player among the parents every frame; the Text must be on this same
         // object.
-        Player player = (Player)transform.GetComponentInParent(
-            typeof(Player)
-        );
+        Player player = transform.GetComponentInParent<Player>();
         gameObject.GetComponent<Text>().text = player.health + "";
     }
 }

@@ -97,14 +97,11 @@ public class Component : Object
     public Transform transform => gameObject.transform;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-    public Component GetComponentInParent(Type type)
+    public T GetComponentInParent<T>()
     {
         for (Transform t = transform; t != null; t = t.parent)
-        {
-            Component found = t.gameObject.components.FirstOrDefault(type.IsInstanceOfType);
-            if (found != null) return found;
-        }
-        return null;
+            if (t.GetComponent<T>() is T found) return found;
+        return default;
     }
 }
 
