@@ -26,8 +26,8 @@ public class BulletMovement : MonoBehaviour
         if (Physics.Raycast(transform.position, transform.forward, out hit, scope)) {
             Player enemy = hit.transform.GetComponent<Player>();
             if (enemy != null) {
-                float  distance = (enemy.transform.position - transform.position).magnitude;
-                if (distance <= range) {
+                float  enemyDistance = (enemy.transform.position - transform.position).magnitude;
+                if (enemyDistance <= range) {
                     // player is the shooter, who receives the kill score.
                     enemy.TakeDamage(damage, this.player);
                     Destroy(gameObject);

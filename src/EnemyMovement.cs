@@ -34,10 +34,8 @@ public class EnemyMovement : PlayerMovement
 
         controller.Move(velocity * Time.deltaTime);
 
-        Vector3 x = transform.forward;
-
         controller.Move(
-            x * speed * Time.deltaTime
+            transform.forward * speed * Time.deltaTime
         );
 
     }

@@ -19,18 +19,18 @@ public class MouseLook : MonoBehaviour
     {
         Camera cam = GetComponent<Camera>();
 
-        float zooom = 3;
+        float zoom = 3;
 
 
         // Holding the right button zooms: the field of view is divided by 3 on press and restored
         // on release, for example 60 to 20 and back to 60.
         if (Input.GetMouseButtonDown(1))
         {
-            cam.fieldOfView /= zooom;
+            cam.fieldOfView /= zoom;
         }
         if (Input.GetMouseButtonUp(1))
         {
-            cam.fieldOfView *= zooom;
+            cam.fieldOfView *= zoom;
         }
         float x = Input.GetAxis("Mouse X");
         float y = Input.GetAxis("Mouse Y") * mouseSensitivity * Time.deltaTime;
