@@ -150,7 +150,7 @@ public class Transform : Component
     public Quaternion rotation
     {
         get => parent == null ? local : parent.rotation * local;
-        set => localRotation = parent == null ? value : parent.rotation.inverse * value.normalized;
+        set => localRotation = parent == null ? value : parent.rotation.inverse * value;
     }
 
     // Setting it turns the transform to face that way with no roll; straight up or down gives no NaN.
