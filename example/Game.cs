@@ -107,5 +107,5 @@ public static class Game
     static bool Number(string text, out float value) =>
         float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 
-    static int Count(string name) => Scene.objects.Count(o => o.name == name);
+    public static int Count(string name) => Scene.objects.Count(o => o.name == name);
 }

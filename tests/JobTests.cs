@@ -22,7 +22,6 @@ public class JobTests
     static Vector3 PlayerAt => Game.player.transform.position;
     static Player PlayerOf(GameObject body) => body.GetComponent<Player>();
     static Vector3 Look => Game.camera.transform.localRotation * Vector3.forward;
-    static int Count(string name) => Scene.objects.Count(o => o.name == name);
 
     static void Frames(int count)
     {
@@ -120,7 +119,7 @@ public class JobTests
         Assert.Equal(Color.red, bullet.GetComponent<Renderer>().material.color);
         Assert.Same(PlayerOf(Game.player), bullet.GetComponent<BulletMovement>().player);
         Game.Frame("Fire1");
-        Assert.Equal(1, Count("Sphere"));
+        Assert.Equal(1, Game.Count("Sphere"));
     }
 
     [Fact]
@@ -132,7 +131,7 @@ public class JobTests
         Assert.Equal(1.8, Scene.objects.Single(o => o.name == "Sphere").transform.position.z, .001);
         Frames(30);
         Assert.Equal(75, PlayerOf(bot).health);
-        Assert.Equal(0, Count("Sphere"));
+        Assert.Equal(0, Game.Count("Sphere"));
     }
 
     [Fact]
@@ -142,9 +141,9 @@ public class JobTests
         bot.transform.position = new Vector3(0, 1, 55);
         Game.Frame("Fire1");
         Frames(48);
-        Assert.Equal(1, Count("Sphere"));
+        Assert.Equal(1, Game.Count("Sphere"));
         Frames(3);
-        Assert.Equal(0, Count("Sphere"));
+        Assert.Equal(0, Game.Count("Sphere"));
         Assert.Equal(100, PlayerOf(bot).health);
     }
 
@@ -201,9 +200,9 @@ public class JobTests
         wall.transform.localScale = new Vector3(10, 10, 1);
         Frames(200);
         Assert.Equal(-1, bot.transform.forward.z, .001);
-        Assert.Equal(0, Count("Sphere"));
+        Assert.Equal(0, Game.Count("Sphere"));
         Object.Destroy(wall);
-        for (int i = 0; i < 400 && Count("Sphere") == 0; i++) Game.Frame("");
+        for (int i = 0; i < 400 && Game.Count("Sphere") == 0; i++) Game.Frame("");
         Assert.Same(PlayerOf(bot), Scene.objects.Single(o => o.name == "Sphere").GetComponent<BulletMovement>().player);
     }
 
